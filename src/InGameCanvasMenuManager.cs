@@ -238,6 +238,8 @@ public class InGameCanvasMenuManager : MonoBehaviour
         }
         if (player != null)
         {
+            var control = player.GetComponent<UnityStandardAssets.Characters.ThirdPerson.ThirdPersonUserControl>();
+            control.aim = !control.aim;
         }
     }
     public void FireBegin()

@@ -1,0 +1,38 @@
+// Stand-in for the standard assets' cross-platform input (outside code, not rebuilt here): virtual buttons and axes fed by the host.
+using System.Collections.Generic;
+using UnityEngine;
+
+namespace UnityStandardAssets.CrossPlatformInput
+{
+    public static class CrossPlatformInputManager
+    {
+        static readonly HashSet<string> down = new HashSet<string>(), up = new HashSet<string>();
+        static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
+
+        public static bool GetButtonDown(string name) { return down.Contains(name); }
+        public static bool GetButton(string name) { return down.Contains(name); }
+        public static bool GetButtonUp(string name) { return up.Contains(name); }
+        public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0f; }
+        public static float GetAxisRaw(string name) { return GetAxis(name); }
+
+        // Host: the button is down for one frame, and that frame lasts until a physics step has run
+        // (trigger scripts read it in OnTriggerStay).
+        public static void PressButton(string name) { down.Add(name); }
+
+        // Host: the axis keeps this value until it is set again.
+        public static void SetAxis(string name, float value) { axes[name] = value; }
+
+        internal static void EndFrame(bool fixedStepRan)
+        {
+            up.Clear();
+            if (!fixedStepRan) return;
+            up.UnionWith(down);
+            down.Clear();
+        }
+    }
+
+    // The touch area component; the game only looks it up.
+    public class TouchPad : MonoBehaviour
+    {
+    }
+}
