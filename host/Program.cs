@@ -123,7 +123,7 @@ public static class Program
         {
             if (c is Transform) continue;
             string s = "  " + c.GetType().Name + (c is Behaviour bh && !bh.enabled ? " (disabled)" : "") + ":";
-            foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Public))
+            foreach (FieldInfo f in c.GetType().GetFields(BindingFlags.Instance | BindingFlags.Static | BindingFlags.Public))
                 s += " " + f.Name + "=" + Format(f.GetValue(c));
             foreach (PropertyInfo p in c.GetType().GetProperties(BindingFlags.Instance | BindingFlags.Public | BindingFlags.DeclaredOnly))
                 if (p.GetIndexParameters().Length == 0 && p.CanRead) s += " " + p.Name + "=" + Format(p.GetValue(c));

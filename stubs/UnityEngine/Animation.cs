@@ -20,6 +20,8 @@ namespace UnityEngine
             public int fired;
         }
 
+        // Stand-in only, for the host's inspect: the parameters that hold now.
+        public string parameters => string.Join(",", values.Where(v => v.Value != 0f).Select(v => v.Key + "=" + v.Value));
         public void SetBool(string name, bool value) { values[name] = value ? 1f : 0f; }
         public bool GetBool(string name) => GetFloat(name) > 0f;
         public void SetFloat(string name, float value) { values[name] = value; }
