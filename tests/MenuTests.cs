@@ -46,11 +46,13 @@ public class MenuTests
     public void Job2_SettingsShowAndSaveTheSliders()
     {
         string p = HostRun.NewPrefs();
-        string o = HostRun.Run("frames 1;click SettingsButton;frames 1;show;slide VolumeSlider 40;slide AimXSlider 20;slide AimYSlider 90;prefs", p);
+        string o = HostRun.Run("frames 1;click SettingsButton;frames 1;show;slide VolumeSlider 40;slide AimXSlider 20;slide AimYSlider 90;prefs;inspect MainCamera", p);
+        Assert.Equal("0.4", HostRun.Field(o, "volume"));
         Check(Screens(o)[0], "VolumeSlider value=75 (0 to 100)|AimXSlider value=75 (0 to 100)|AimYSlider value=75 (0 to 100)");
         Assert.Contains("AimXSensitivity=20\nAimYSensitivity=90\n", o);
         Assert.Contains("Volume=40\n", o);
-        o = HostRun.Run("frames 1;click SettingsButton;frames 1;show", p);
+        o = HostRun.Run("frames 1;inspect MainCamera;click SettingsButton;frames 1;show", p);
+        Assert.Equal("0.4", HostRun.Field(o, "volume"));
         Check(Screens(o)[0], "VolumeSlider value=40 (0 to 100)|AimXSlider value=20 (0 to 100)|AimYSlider value=90 (0 to 100)");
     }
 
@@ -116,7 +118,8 @@ public class MenuTests
     [Fact]
     public void Job8_SceneryMoves()
     {
-        string o = HostRun.Run("inspect MainCamera;inspect RadarDish;frames 90;inspect MainCamera;inspect RadarDish;inspect Ocean");
+        string o = HostRun.Run("inspect MainCamera;inspect RadarDish;frames 90;inspect MainCamera;inspect RadarDish;inspect Ocean;frames 210;inspect MenuSoldier");
+        Assert.Contains("parameters=\"idle=1,change=1\"", o);
         Assert.Contains("MainCamera position=(0.0, 2.0, -8.0)", o);
         Assert.Contains("RadarDish position=(6.0, 3.0, 8.0)", o);
         // 1.5 s: the camera 1.5 * 60 * 0.02 * 5 = 9 degrees round its pivot, the radar 150 degrees.
