@@ -205,6 +205,7 @@ public static class MissionScenes
     static void Scene9(GameObject o)
     {
         scene9Objectives s = o.AddComponent<scene9Objectives>();
+        s.changed = true;
         GameObject zone = BombZone("BombZone", new Vector3(0, 2, 24)).gameObject;
         GameObject bomb = zone.transform.GetChild(0).gameObject;
         Common.Obj("BombLight", bomb.transform, Vector3.zero).AddComponent<MeshRenderer>().sharedMaterial = new Material("BombLight");

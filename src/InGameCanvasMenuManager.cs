@@ -41,6 +41,7 @@ public class InGameCanvasMenuManager : MonoBehaviour
     public Image toggleCrouch;
     public GameObject levelClearPopUp;
     private bool once;
+    private int startXP;
 
 
 
@@ -53,6 +54,7 @@ public class InGameCanvasMenuManager : MonoBehaviour
         GrenadeAmountAvailable = PlayerPrefs.GetInt("GrenadeAmount");
         AccuracyPercentage = 0;
         once = false;
+        startXP = PlayerPrefs.GetInt("XPLevel");
         TotalKillXp = 0;
         TotalHeadShotXp = 0;
         TotalAccuracyXp = 0;
@@ -146,7 +148,8 @@ public class InGameCanvasMenuManager : MonoBehaviour
         // counters.
         if (levelClear || gameOverMenu.activeSelf)
         {
-            int TempXP = PlayerPrefs.GetInt("XPLevel");
+            // The XP saved before this mission; the results add this mission's XP to it once shown.
+            int TempXP = startXP;
             TotalHeadShotXp = totalHeadShots * 15; //assigning 15 to be the xp obtained from ea. head shot.
 
             // With no shots fired accuracy is 0, which avoids dividing by zero.

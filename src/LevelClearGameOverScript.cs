@@ -131,6 +131,7 @@ public class LevelClearGameOverScript : MonoBehaviour
         m.PlayOneShot(m.xpLevel);
         if (v > total)
         {
+            xp.text = "" + total + " XP";
             yield return new WaitForSeconds(0.2f);
             m.buttonClick();
             next = true;
