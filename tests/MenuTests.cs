@@ -3,30 +3,9 @@ using Xunit;
 // Scene 0, the main menu (jobs 1 to 8), driven through the host's commands.
 public class MenuTests
 {
-    static string Prefs(string lines)
-    {
-        string p = HostRun.NewPrefs();
-        File.WriteAllText(p, lines.Replace(";", "\n") + "\n");
-        return p;
-    }
-
-    // The elements each `show` listed, one list per show.
-    static List<List<string>> Screens(string output)
-    {
-        var s = new List<List<string>>();
-        foreach (string l in output.Split('\n').Select(x => x.TrimEnd('\r')))
-            if (l.StartsWith("scene ") && !l.StartsWith("scene loaded")) s.Add(new List<string>());
-            else if (l.StartsWith("  ") && s.Count > 0) s[^1].Add(l.Trim());
-        return s;
-    }
-
-    // spec: elements separated by '|'; "-Name" must not be shown.
-    static void Check(List<string> screen, string spec)
-    {
-        foreach (string e in spec.Split('|'))
-            if (e.StartsWith("-")) Assert.DoesNotContain(screen, l => l == e[1..] || l.StartsWith(e[1..] + " "));
-            else Assert.Contains(e, screen);
-    }
+    static string Prefs(string lines) { return HostRun.Prefs(lines); }
+    static List<List<string>> Screens(string output) { return HostRun.Screens(output); }
+    static void Check(List<string> screen, string spec) { HostRun.Check(screen, spec); }
 
     [Fact]
     public void Job1_NavigationOpensPanelsAndBackReturns()

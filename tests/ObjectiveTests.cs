@@ -9,46 +9,13 @@ public class ObjectiveTests
     // Mission n reached from the menu, with the missions up to n open, the assault rifle and `more` prefs.
     static string Play(int n, string commands, string more = "")
     {
-        string p = HostRun.NewPrefs();
-        File.WriteAllText(p, ("LevelsUnlocked=" + n + ";GunSelected=3;" + more).Replace(";", "\n") + "\n");
-        return HostRun.Run("frames 1;click MissionsButton;frames 1;click Mission" + n + ";" + commands, p);
+        return HostRun.Mission(n, commands, "LevelsUnlocked=" + n + ";GunSelected=3;" + more);
     }
 
-    // Each `inspect NAME` in order: its lines, or "-" when NAME was not active.
-    static List<string> Seen(string o, string name)
-    {
-        var r = new List<string>();
-        string[] ls = o.Split('\n');
-        for (int i = 0; i < ls.Length; i++)
-            if (ls[i].StartsWith(name + " position="))
-            {
-                string b = ls[i];
-                while (i + 1 < ls.Length && ls[i + 1].StartsWith("  ")) b += "\n" + ls[++i];
-                r.Add(b);
-            }
-            else if (ls[i] == "error: no active object " + name) r.Add("-");
-        return r;
-    }
-
+    static List<string> Seen(string o, string name) { return HostRun.Seen(o, name); }
     static string Text(string inspected) { return inspected.Split("text=\"")[1].Split('"')[0]; }
-
-    // The elements each `show` listed, one list per show.
-    static List<List<string>> Screens(string o)
-    {
-        var s = new List<List<string>>();
-        foreach (string l in o.Split('\n'))
-            if (l.StartsWith("scene ") && !l.StartsWith("scene loaded")) s.Add(new List<string>());
-            else if (l.StartsWith("  ") && s.Count > 0) s[^1].Add(l.Trim());
-        return s;
-    }
-
-    // spec: elements separated by '|'; "-Name" must not be shown.
-    static void Check(List<string> screen, string spec)
-    {
-        foreach (string e in spec.Split('|'))
-            if (e.StartsWith("-")) Assert.DoesNotContain(screen, l => l == e[1..] || l.StartsWith(e[1..] + " "));
-            else Assert.Contains(e, screen);
-    }
+    static List<List<string>> Screens(string o) { return HostRun.Screens(o); }
+    static void Check(List<string> screen, string spec) { HostRun.Check(screen, spec); }
 
     [Fact]
     public void Job17_DeathsGiveXpOnceRemoveTheBodyAndEndTheMission()
