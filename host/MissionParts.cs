@@ -203,8 +203,6 @@ public static class MissionParts
         s.CrouchingTriggers = Common.Obj(name + "Crouching", s.Colliders.transform, Vector3.zero);
         Zone(name + "CrouchBody", s.CrouchingTriggers.transform, "CrouchingBody", 0.5f, 1, 0, 1.6f);
         Zone(name + "CrouchHead", s.CrouchingTriggers.transform, "CrouchingHead", 1.25f, 0.5f, 0, 1.6f);
-        s.StandingTriggers.SetActive(!crouch);
-        s.CrouchingTriggers.SetActive(crouch);
         GameObject bar = Common.Ui(name + "HealthBar", t, 0, 2.4f);
         bar.AddComponent<FacingPlayer>();
         Common.Picture(name + "Health", bar.transform, "EnemyHealth");

@@ -118,7 +118,7 @@ public static class Program
     /// <summary>The object's position and its scripts' public fields.</summary>
     static void Inspect(GameObject g)
     {
-        Console.WriteLine(g.name + " position=" + g.transform.position + " tag=" + g.tag + " active=" + g.activeInHierarchy);
+        Console.WriteLine(g.name + " position=" + g.transform.position + " tag=" + g.tag + " active=" + g.activeInHierarchy + " rotation=" + g.transform.eulerAngles);
         foreach (Component c in g.GetComponents<Component>())
         {
             if (c is Transform) continue;

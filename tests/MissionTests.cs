@@ -65,9 +65,12 @@ public class MissionTests
     [Fact]
     public void Job12_CrouchSwitchesPostureAndIcon()
     {
-        string o = Mission(7, "click CrouchButton;frames 2;show;inspect Player;inspect PlayerGunHolder;key C;frames 1;show;inspect Player");
+        string o = Mission(7, "click CrouchButton;frames 2;inspect E4Crouching;inspect E4Standing;show;inspect Player;inspect PlayerGunHolder;key C;frames 1;show;inspect Player");
         var s = Screens(o);
         var p = Blocks(o, "Player");
+        // Crouched E4 has switched to its crouching hit zones.
+        Assert.Equal(new[] { "-" }, HostRun.Seen(o, "E4Standing"));
+        Assert.Single(Blocks(o, "E4Crouching"));
         Assert.Contains("CrouchButton sprite=Crouching|", s[0]);
         Assert.Contains("parameters=\"player=1,Crouch=1\"", p[0]);
         Assert.Contains(" crouch=True ", p[0]);
@@ -107,11 +110,12 @@ public class MissionTests
     [Fact]
     public void Job15_EnemiesPatrolAttackAndCallOut()
     {
-        string o = Mission(7, "frames 60;inspect E1;inspect E5;click AimButton;frames 2;down FireButton;frames 7;up FireButton;frames 120;inspect E2;"
+        string o = Mission(7, "frames 60;inspect E1;inspect E1HealthBar;inspect E5;click AimButton;frames 2;down FireButton;frames 7;up FireButton;frames 120;inspect E2;"
             + "down FireButton;frames 13;up FireButton;show;frames 100;inspect E3;frames 400;inspect E3;frames 200;inspect E5;frames 100;inspect E5");
         // E1 sees the player and fires from where it stands; E5 waits at its first patrol point.
         Assert.True(o.IndexOf("sound: RifleShot on E1") < o.IndexOf("sound: AssaultRifleShot on Player"));
         Assert.Equal("(2.0, 0.0, 20.0)", Pos(Blocks(o, "E1")[0]));
+        Assert.Contains("rotation=(353.2, 185.7, 0.0)", Blocks(o, "E1HealthBar")[0]); // its bar turned toward the player
         var e5 = Blocks(o, "E5");
         Assert.Equal("(2.0, 0.0, 48.0)", Pos(e5[0]));
         // E1 down: E2 calls out and walks to its attack point (30), stopping 2.4 short.
@@ -136,6 +140,7 @@ public class MissionTests
         var d = Blocks(o, "DamageDirection");
         Assert.Contains("color=RGBA(1.000, 1.000, 1.000, 0.000)", d[0]);
         Assert.Contains("color=RGBA(1.000, 1.000, 1.000, 0.446)", d[1]);
+        Assert.Contains("rotation=(0.0, 0.0, 355.9)", d[1]); // pointing at E1, ahead
         Assert.Contains("color=RGBA(1.000, 1.000, 1.000, 0.377)", d[2]);
     }
 
