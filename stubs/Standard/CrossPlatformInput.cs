@@ -6,14 +6,11 @@ namespace UnityStandardAssets.CrossPlatformInput
 {
     public static class CrossPlatformInputManager
     {
-        static readonly HashSet<string> down = new HashSet<string>(), up = new HashSet<string>();
+        static readonly HashSet<string> down = new HashSet<string>();
         static readonly Dictionary<string, float> axes = new Dictionary<string, float>();
 
         public static bool GetButtonDown(string name) { return down.Contains(name); }
-        public static bool GetButton(string name) { return down.Contains(name); }
-        public static bool GetButtonUp(string name) { return up.Contains(name); }
         public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0f; }
-        public static float GetAxisRaw(string name) { return GetAxis(name); }
 
         // Host: the button is down for one frame, and that frame lasts until a physics step has run
         // (trigger scripts read it in OnTriggerStay).
@@ -24,10 +21,7 @@ namespace UnityStandardAssets.CrossPlatformInput
 
         internal static void EndFrame(bool fixedStepRan)
         {
-            up.Clear();
-            if (!fixedStepRan) return;
-            up.UnionWith(down);
-            down.Clear();
+            if (fixedStepRan) down.Clear();
         }
     }
 

@@ -27,7 +27,6 @@ namespace UnityEngine
         public void SetFloat(string name, float value) { values[name] = value; }
         public float GetFloat(string name) => values.TryGetValue(name, out float v) ? v : 0f;
         public void SetTrigger(string name) { triggers[name] = true; values[name] = 1f; }
-        public void ResetTrigger(string name) { triggers[name] = true; values[name] = 0f; }
 
         // Host-facing (not Unity API): `method` is sent `delay` s after `parameter` starts to hold, and with
         // repeat again every `delay` s while it holds; it is cancelled if the parameter stops holding first.

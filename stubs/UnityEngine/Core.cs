@@ -132,7 +132,6 @@ namespace UnityEngine
         public Transform transform { get { return go == null ? null : go.transform; } }
         public override string name { get { return go == null ? base.name : go.name; } set { if (go != null) go.name = value; else base.name = value; } }
         public string tag { get { return go.tag; } set { go.tag = value; } }
-        public bool CompareTag(string t) { return go.tag == t; }
         public Component GetComponent(Type type) { return go.GetComponent(type); }
         public T GetComponent<T>() { return go.GetComponent<T>(); }
         public T GetComponentInChildren<T>(bool includeInactive = false) { return go.GetComponentInChildren<T>(includeInactive); }
@@ -163,7 +162,6 @@ namespace UnityEngine
         public void Invoke(string methodName, float time) { Engine.invokes.Add(new Engine.Pending { owner = this, method = methodName, due = Time.time + time }); }
         public void CancelInvoke() { Engine.invokes.RemoveAll(p => p.owner == this); }
         public void CancelInvoke(string methodName) { Engine.invokes.RemoveAll(p => p.owner == this && p.method == methodName); }
-        public bool IsInvoking(string methodName) { return Engine.invokes.Any(p => p.owner == this && p.method == methodName); }
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             var c = new Coroutine { owner = this, routine = routine };
@@ -171,8 +169,6 @@ namespace UnityEngine
             c.Step();
             return c;
         }
-        public void StopAllCoroutines() { foreach (Coroutine c in Engine.routines.Where(c => c.owner == this)) c.done = true; }
-        public static void print(object message) { Debug.Log(message); }
     }
 
     public class YieldInstruction { }
@@ -206,7 +202,7 @@ namespace UnityEngine
             }
         }
     }
-    public class AsyncOperation : YieldInstruction { public bool isDone { get; internal set; } }
+    public class AsyncOperation : YieldInstruction { }
 
     public enum Space { World, Self }
 
@@ -234,7 +230,6 @@ namespace UnityEngine
         public Vector3 localPosition { get { return lp; } set { lp = value; } }
         public Quaternion localRotation { get { return lr; } set { lr = Quaternion.Normalize(value); } }
         public Vector3 localScale { get { return ls; } set { ls = value; } }
-        public Vector3 localEulerAngles { get { return lr.eulerAngles; } set { lr = Quaternion.Euler(value); } }
         public Vector3 lossyScale { get { return par == null ? ls : Vector3.Scale(par.lossyScale, ls); } }
         public Vector3 position
         {
@@ -253,7 +248,6 @@ namespace UnityEngine
 
         public Transform parent { get { return par; } set { SetParent(value, true); } }
         public Transform root { get { return par == null ? this : par.root; } }
-        public int childCount { get { return kids.Count; } }
         public Transform GetChild(int index) { return kids[index]; }
         public Transform Find(string n) { return kids.FirstOrDefault(k => k.name == n); }
         public void SetParent(Transform p) { SetParent(p, true); }
@@ -316,7 +310,6 @@ namespace UnityEngine
         public static float time { get; internal set; }
         public static float timeScale { get; set; } = 1f;
         public static float realtimeSinceStartup { get; internal set; }
-        public static float unscaledDeltaTime { get { return Engine.FrameTime; } }
         public static int frameCount { get; internal set; }
     }
 
@@ -359,7 +352,6 @@ namespace UnityEngine
             Console.Error.WriteLine(s);
             if (Logged != null) Logged(s);
         }
-        public static void LogError(object message) { Log(message); }
         public static void DrawLine(Vector3 start, Vector3 end) { }
         public static void DrawLine(Vector3 start, Vector3 end, Color color) { }
     }

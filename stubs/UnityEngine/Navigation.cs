@@ -12,7 +12,6 @@ namespace UnityEngine
 
         public Vector3 destination { get { return target; } set { SetDestination(value); } }
 
-        public float remainingDistance => hasPath ? Flat(target - transform.position).magnitude : 0f;
 
         public bool SetDestination(Vector3 target)
         {
