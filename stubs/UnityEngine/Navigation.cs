@@ -12,7 +12,6 @@ namespace UnityEngine
 
         public Vector3 destination { get { return target; } set { SetDestination(value); } }
 
-
         public bool SetDestination(Vector3 target)
         {
             if (!isActiveAndEnabled) return false;
