@@ -6,7 +6,6 @@ namespace UnityEngine
     {
         public float speed = 3.5f, stoppingDistance;
         public bool isStopped;
-        public Vector3 velocity;
         Vector3 target;
         bool hasPath;
 
@@ -33,14 +32,12 @@ namespace UnityEngine
 
         void Step(float dt)
         {
-            velocity = Vector3.zero;
             if (isStopped || !hasPath || dt <= 0f) return;
             Vector3 d = Flat(target - transform.position);
             float dist = d.magnitude;
             if (dist <= stoppingDistance || dist < 1e-4f) return;
             Vector3 dir = d / dist;
             transform.position += dir * Mathf.Min(speed * dt, dist);
-            velocity = dir * speed;
             Vector3 e = transform.eulerAngles;
             transform.eulerAngles = new Vector3(e.x, Mathf.Atan2(dir.x, dir.z) * Mathf.Rad2Deg, e.z);
         }
