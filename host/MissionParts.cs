@@ -231,7 +231,8 @@ public static class MissionParts
     }
 
     // The mission canvas: HUD, touch aim area, pause, game-over and level-clear menus, the result popup with
-    // its tally (LevelClearGameOverScript on the canvas), the objective banner and the Action button.
+    // its tally (LevelClearGameOverScript on the canvas), the objective banner and the Action button, whose
+    // button handler presses the virtual Action button.
     public static InGameCanvasMenuManager Canvas(SoldierBehaviour player)
     {
         Transform c = Common.Ui("MissionCanvas", null).transform;
@@ -266,6 +267,9 @@ public static class MissionParts
         m.toggleCrouch.sprite = m.Standing;
         Common.Button("PauseButton", hud, m.PauseButton, 1240, 680);
         ActionButton = Common.Button("ActionButton", hud, m.ActionButton, 960, 160).gameObject;
+        ButtonHandler action = ActionButton.AddComponent<ButtonHandler>();
+        action.Name = "Action";
+        ActionButton.GetComponent<Button>().onClick.AddListener(action.SetDownState);
         ActionButton.SetActive(false);
         GameObject banner = Common.Ui("ObjBanner", c, 640, 620);
         banner.AddComponent<Animator>();

@@ -14,11 +14,12 @@ public static class MissionScenes
         Common.SoundManager();
         SoldierBehaviour player = Player();
         Canvas(player);
-        GameObject o = new GameObject("Objectives");
+        // Scene 2 makes its own, after its doors.
+        GameObject o = n == 2 ? null : new GameObject("Objectives");
         switch (n)
         {
             case 1: Scene1(o, player); break;
-            case 2: Scene2(o); break;
+            case 2: Scene2(); break;
             case 3: Scene3(o); break;
             case 4: Scene4(o); break;
             case 5: Scene5(o); break;
@@ -61,17 +62,19 @@ public static class MissionScenes
     }
 
     // Kill E1 (body zone on the line, 0.5 up), E2 and E3 (heads on the line); DoorA then opens on the way
-    // to the tunnels, and DoorB, off the path, stays shut.
-    static void Scene2(GameObject o)
+    // to the tunnels, and DoorB, off the path, stays shut. The doors are built before the objectives, so they
+    // have started when scene2Objectives switches them off.
+    static void Scene2()
     {
-        scene2Objectives s = o.AddComponent<scene2Objectives>();
+        NormalDoorOpen[] doors = { Door("DoorA", new Vector3(-3, 0, 6), 6, false), Door("DoorB", new Vector3(-14, 0, 6), 4, true) };
+        doors[0].otherDoor = doors[1];
+        doors[1].otherDoor = doors[0];
+        scene2Objectives s = new GameObject("Objectives").AddComponent<scene2Objectives>();
+        s.doors = doors;
         Enemy("E1", new Vector3(2, 0.5f, 20));
         Enemy("E2", new Vector3(2, 0, 24));
         Enemy("E3", new Vector3(2, 0, 28));
         s.area = AreaAhead("TunnelArea", 12);
-        s.doors = new[] { Door("DoorA", new Vector3(-3, 0, 6), 6, false), Door("DoorB", new Vector3(-14, 0, 6), 4, true) };
-        s.doors[0].otherDoor = s.doors[1];
-        s.doors[1].otherDoor = s.doors[0];
     }
 
     // Nine enemies, then General Clyne (inactive until they are dead) on the same line.

@@ -30,6 +30,7 @@ public static class Program
             Engine.RegisterScene(n, "scene" + n, () => MissionScenes.Build(scene));
         }
         Engine.Load(0);
+        Frames(1);
         string line;
         while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
         {
@@ -44,7 +45,16 @@ public static class Program
 
     static void Frames(int n)
     {
-        for (int i = 0; i < n && !Engine.QuitRequested; i++) Engine.Frame();
+        bool loaded = false;
+        for (int i = 0; i < n && !Engine.QuitRequested; i++) loaded = Engine.Frame();
+        // A user meets a newly loaded scene only once a frame has drawn it, with its scripts started.
+        if (loaded) Frames(1);
+    }
+
+    // Runs frames until the virtual button's press has reached a physics step, one frame at least.
+    static void Press(string button)
+    {
+        for (int f = Time.frameCount; !Engine.QuitRequested && (CrossPlatformInputManager.GetButtonDown(button) || Time.frameCount == f);) Frames(1);
     }
 
     static GameObject Named(string name)
@@ -62,8 +72,10 @@ public static class Program
             case "frames": Frames(int.Parse(arg)); break;
             case "click":
                 Button b = Named(arg).GetComponent<Button>();
+                ButtonHandler h = b.GetComponent<ButtonHandler>();
                 if (!b.interactable) Console.WriteLine(arg + " can't be pressed");
                 else b.onClick.Invoke();
+                Press(h != null ? h.Name : "");
                 break;
             case "down":
             case "up":
@@ -78,7 +90,7 @@ public static class Program
             case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true)); Frames(1); break;
             case "button":
                 CrossPlatformInputManager.PressButton(arg);
-                for (int f = Time.frameCount; CrossPlatformInputManager.GetButtonDown(arg) || Time.frameCount == f;) Frames(1);
+                Press(arg);
                 break;
             case "axis": CrossPlatformInputManager.SetAxis(arg, float.Parse(w[2], Inv)); break;
             case "touch": Input.Touch(int.Parse(arg), new Vector2(float.Parse(w[2], Inv), float.Parse(w[3], Inv))); Frames(1); break;

@@ -14,8 +14,8 @@ public class BombBehaviour : MonoBehaviour
     public float v;
     public GameObject ExplosionPrefab;
     /// <summary>
-    /// This static flag is shared by every bomb. Nothing here clears it, so it stays set after the
-    /// bomb disables itself.
+    /// This static flag is shared by every bomb. Each bomb clears it when it starts, so a bomb in a
+    /// newly loaded scene waits for its own detonation.
     /// </summary>
     public static bool Blow;
     public GameObject Enemies;
@@ -26,6 +26,7 @@ public class BombBehaviour : MonoBehaviour
     // Use this for initialization
     void Start()
     {
+        Blow = false;
         SoundManager soundManager = (SoundManager)FindObjectOfType(typeof(SoundManager)) as SoundManager;
         explosionSound = soundManager.bombExplosion;
         // .material gives this renderer its own copy, so objects sharing the asset don't pulse

@@ -139,6 +139,7 @@ public class InGameCanvasMenuManager : MonoBehaviour
             {
                 once = true;
                 hud.SetActive(false);
+                FireEnd();
                 levelClearPopUp.SetActive(true);
                 levelClearPopUp.GetComponentInChildren<Text>().text = "GAME OVER";
                 this.GetComponent<Animator>().SetTrigger("change");
@@ -170,6 +171,7 @@ public class InGameCanvasMenuManager : MonoBehaviour
 
             once = true;
             hud.SetActive(false);
+            FireEnd();
             levelClearPopUp.SetActive(true);
             levelClearPopUp.GetComponentInChildren<Text>().text = "LEVEL CLEAR";
             this.GetComponent<Animator>().SetTrigger("change");

@@ -106,9 +106,9 @@ public class LevelClearGameOverScript : MonoBehaviour
     {
         // Min, max and rank are recomputed on every step so the bar rolls over correctly when the
         // count crosses a rank boundary.
+        XP.maxValue = RankXPLevel.currentMaxRankXP(x + value);
+        XP.minValue = RankXPLevel.prevMaxRankXP(x + value);
         XP.value = x + value;
-        XP.maxValue = RankXPLevel.currentMaxRankXP((int)XP.value);
-        XP.minValue = RankXPLevel.prevMaxRankXP((int)XP.value);
         if(RankXPLevel.RankLevel((int)XP.value).ToString() != Rank.text)
         {
             Rank.text = "" + RankXPLevel.RankLevel((int)XP.value);
@@ -120,18 +120,17 @@ public class LevelClearGameOverScript : MonoBehaviour
             yield return StartCoroutine(waitForRealSeconds(Time.deltaTime / 5.0f));
 
         xp.text = "" + value + " XP";
-        // Counts up by 3. For example, total 9 shows 0, 3, 6, 9 and stops because 12 > 9.
-        int v = value+3;
+        // Counts up by 3 and ends on the total. For example, total 10 shows 0, 3, 6, 9, 10.
+        int v = Mathf.Min(value+3, total);
         if(end)
         {
             xp.text = "" + total + " XP";
-            v = total+3;
+            v = total;
         }
             
         m.PlayOneShot(m.xpLevel);
-        if (v > total)
+        if (value >= total)
         {
-            xp.text = "" + total + " XP";
             yield return new WaitForSeconds(0.2f);
             m.buttonClick();
             next = true;

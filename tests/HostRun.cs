@@ -42,7 +42,7 @@ public static class HostRun
     /// <summary>Mission n opened from the menu with these prefs, then the commands.</summary>
     public static string Mission(int n, string commands, string prefs)
     {
-        return Run("frames 1;click MissionsButton;frames 1;click Mission" + n + ";" + commands, Prefs(prefs));
+        return Run("click MissionsButton;click Mission" + n + ";" + commands, Prefs(prefs));
     }
 
     /// <summary>The elements each `show` listed, one list per show.</summary>

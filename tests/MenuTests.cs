@@ -65,12 +65,13 @@ public class MenuTests
     [Fact]
     public void Job5_MissionSelectLoadsAnOpenMission()
     {
-        string o = HostRun.Run("frames 1;click MissionsButton;frames 1;show;click Mission2;click Mission1;show;frames 1");
+        // A first launch: the mission menu has started by the time a locked mission is clicked.
+        string o = HostRun.Run("click MissionsButton;click Mission2;show;click Mission1;show");
         var s = Screens(o);
         Check(s[0], "Mission1 sprite=MissionOpen|Mission1Number text=\"1\"|Mission2 sprite=MissionLocked (can't be pressed)|-Mission2Number");
         Assert.Contains("Mission2 can't be pressed", o);
-        Check(s[1], "LoadingScreen|LoadingText text=\"Loading...\"|-MissionMenu");
-        Assert.Contains("scene loaded: scene1 (1)", o);
+        Assert.DoesNotContain("scene loaded: scene2", o);
+        Check(s[1], "ObjDisplayText text=\"Reach the Gate\"|-MissionMenu");
     }
 
     [Fact]
@@ -97,10 +98,10 @@ public class MenuTests
     [Fact]
     public void Job8_SceneryMoves()
     {
-        string o = HostRun.Run("inspect MainCamera;inspect RadarDish;frames 90;inspect MainCamera;inspect RadarDish;inspect Ocean;frames 210;inspect MenuSoldier");
+        string o = HostRun.Run("inspect MainCamera;inspect RadarDish;frames 89;inspect MainCamera;inspect RadarDish;inspect Ocean;frames 210;inspect MenuSoldier");
         Assert.Contains("parameters=\"idle=1,change=1\"", o);
-        Assert.Contains("MainCamera position=(0.0, 2.0, -8.0)", o);
-        Assert.Contains("RadarDish position=(6.0, 3.0, 8.0)", o);
+        Assert.Contains("MainCamera position=(-0.0, 2.0, -8.0)", o); // the launch's first frame has run
+        Assert.Contains("RadarDish position=(6.1, 3.0, 8.0)", o);
         // 1.5 s: the camera 1.5 * 60 * 0.02 * 5 = 9 degrees round its pivot, the radar 150 degrees.
         Assert.Contains("MainCamera position=(-1.3, 2.0, -7.9)", o);
         Assert.Contains("RadarDish position=(7.0, 3.0, 4.3)", o);

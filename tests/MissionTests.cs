@@ -134,7 +134,7 @@ public class MissionTests
     [Fact]
     public void Job16_EnemyHitsHurtThePlayerAndTheArrowFades()
     {
-        string o = Mission(2, "inspect DamageDirection;frames 200;inspect Player;inspect DamageDirection;frames 10;inspect DamageDirection", "LevelsUnlocked=9");
+        string o = Mission(2, "inspect DamageDirection;frames 198;inspect Player;inspect DamageDirection;frames 10;inspect DamageDirection", "LevelsUnlocked=9");
         Assert.Equal(94, Health(Blocks(o, "Player")[0]));
         Assert.Contains("directionDamage=(-35.4, 64.3, -494.6)", o); // from E1, ahead
         var d = Blocks(o, "DamageDirection");

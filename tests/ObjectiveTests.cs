@@ -38,8 +38,8 @@ public class ObjectiveTests
     [Fact]
     public void Job18_PauseStopsTimeAndResumesRestartsOrQuits()
     {
-        string o = Play(1, "frames 2;axis Vertical 1;click PauseButton;frames 1;show;frames 30;inspect Player;click ResumeButton;frames 30;inspect Player;"
-            + "click PauseButton;click RestartButton;frames 30;inspect Player;click PauseButton;click QuitButton;frames 1;inspect MainCamera;frames 30;inspect MainCamera");
+        string o = Play(1, "frames 2;axis Vertical 1;click PauseButton;frames 1;show;frames 30;inspect Player;click ResumeButton;frames 29;inspect Player;"
+            + "click PauseButton;click RestartButton;frames 28;inspect Player;click PauseButton;click QuitButton;frames 1;inspect MainCamera;frames 30;inspect MainCamera");
         string mission = o[o.IndexOf("scene loaded: scene1")..];
         Assert.Contains("ad: video shown", mission[..mission.IndexOf("scene scene1")]);
         Check(Screens(o)[0], "PauseMenu|ResumeButton|RestartButton|QuitButton|-HUD|-AimButton");
@@ -56,19 +56,20 @@ public class ObjectiveTests
     [Fact]
     public void Job19_ResultsTallySaveAndLeadOn()
     {
-        // Scene 4 is cleared on the 131st walking frame.
-        string o = Play(4, "frames 2;click AimButton;frames 2;down FireButton;frames 40;up FireButton;axis Vertical 1;frames 131;axis Vertical 0;"
-            + "show;frames 50;show;key Space;frames 3;show;frames 66;show;prefs;click NextLevelButton;frames 1");
+        // Fire held kills the ten in scene 3 (10 x 5 + 10 x 15 + 100% = 300, times rank 2 from 450 saved); it stops at
+        // the clear. The count, skipped by a key, ends on the saved XP, past rank 1's limit of 500.
+        string o = Play(3, "click AimButton;down FireButton;frames 100;show;key Space;frames 20;show;frames 300;show;prefs;click NextLevelButton", "XPLevel=450");
         Assert.Contains("banner: destroyed\nsound: LevelClearSound on SoundManager\n", o);
+        Assert.DoesNotContain("Shot on Player", o[o.IndexOf("LevelClearSound")..]);
         Assert.Contains("ad: rewardedVideo shown", o);
         var s = Screens(o);
-        Check(s[0], "ResultText text=\"LEVEL CLEAR\"|-LevelClearMenu|-HUD");
-        Check(s[1], "KillsAmount text=\"3 / 3\"|HeadShotsAmount text=\"3\"|AccuracyAmount text=\"50%\"|-TotalXP text=\"110 XP\"|-LevelClearMenu");
-        Check(s[2], "TotalXP text=\"110 XP\"");
-        Check(s[3], "LevelClearMenu|NextLevelButton|Coins text=\"1100 $\"");
-        Assert.Contains("Coins=1100\nGunSelected=3\nLevelsUnlocked=5\n", o);
-        Assert.Contains("XPLevel=110\n", o);
-        Assert.Contains("scene loaded: scene5 (5)", o);
+        Check(s[0], "ResultText text=\"LEVEL CLEAR\"|KillsAmount text=\"10 / 10\"|HeadShotsAmount text=\"10\"|AccuracyAmount text=\"100%\"|"
+            + "XPSlider value=450 (0 to 500)|Rank text=\"1\"|-LevelClearMenu|-HUD");
+        Check(s[1], "TotalXP text=\"600 XP\"|XPSlider value=1050 (500 to 1500)|Rank text=\"2\"");
+        Check(s[2], "LevelClearMenu|NextLevelButton|Coins text=\"3000 $\"");
+        Assert.Contains("Coins=3000\nGunSelected=3\nLevelsUnlocked=4\n", o);
+        Assert.Contains("XPLevel=1050\n", o);
+        Assert.Contains("scene loaded: scene4 (4)", o);
     }
 
     // Each scene's way through; "B:text" checks the banner is open with that text, "B:-" that it is closed.
@@ -82,7 +83,7 @@ public class ObjectiveTests
     [InlineData(4, "frames 2;B:Eliminate All Enemies;click AimButton;frames 2;down FireButton;frames 40;up FireButton;B:Find the Server Room;"
         + "axis Vertical 1;frames 140;B:Find the Server Room")]
     [InlineData(5, "frames 2;B:Infiltrate the Nuclear Reactor Zone;axis Vertical 1;frames 140;B:Infiltrate the Nuclear Reactor Zone")]
-    [InlineData(6, "frames 2;B:Plant 3 Bombs at Each Reactor;axis Vertical 1;frames 60;axis Vertical 0;frames 1;button Action;B:Plant Remaining 2 Bombs;"
+    [InlineData(6, "frames 2;B:Plant 3 Bombs at Each Reactor;axis Vertical 1;frames 60;axis Vertical 0;frames 1;click ActionButton;B:Plant Remaining 2 Bombs;"
         + "axis Vertical 1;frames 120;axis Vertical 0;frames 1;button Action;B:Plant Remaining 1 Bomb;"
         + "axis Vertical 1;frames 120;axis Vertical 0;frames 1;button Action;frames 5;B:Plant Remaining 1 Bomb")]
     [InlineData(7, "frames 2;B:Eliminate All Enemies;click AimButton;frames 2;down FireButton;frames 150;up FireButton;B:Reach the Gate;"
@@ -127,6 +128,12 @@ public class ObjectiveTests
         string b = Seen(o, "DoorBTrigger")[0];
         Assert.StartsWith("DoorBTrigger position=(-12.0, 2.0, 6.0)", b);
         Assert.Contains("moved=True", b);
+        // Entered before the kills, DoorA swings with its sound once they are dead, and DoorB stays shut.
+        o = Play(2, "axis Vertical 1;frames 150;axis Vertical 0;click AimButton;frames 2;down FireButton;frames 130;up FireButton;frames 60;"
+            + "inspect DoorATrigger;inspect DoorBTrigger");
+        Assert.StartsWith("DoorATrigger position=(-3.0, 2.0, 3.0)", Seen(o, "DoorATrigger")[0]);
+        Assert.Single(o.Split('\n'), l => l == "sound: normalDoorOpen on DoorA");
+        Assert.Contains("moved=True", Seen(o, "DoorBTrigger")[0]);
         // Scene 1: inside the building the camera rests at the inside pose; out again, behind the lintel, the
         // near plane moves past it.
         o = Play(1, "frames 2;inspect MainCamera;axis Vertical 1;frames 40;inspect Player;inspect MainCamera;frames 50;inspect Player;inspect MainCamera");
@@ -143,9 +150,11 @@ public class ObjectiveTests
     [Fact]
     public void Job22_ConvoyDrivesAimsAndFiresUntilTheBombStopsIt()
     {
-        string o = Play(9, "axis Vertical 1;frames 60;inspect Tank1;inspect Tank2;frames 110;inspect Tank1Muzzle;inspect TankShell(Clone);frames 20;"
+        string o = Play(9, "axis Vertical 1;frames 58;inspect Tank1;inspect Tank2;frames 110;inspect Tank1Muzzle;inspect TankShell(Clone);frames 20;"
             + "inspect TankShell(Clone);frames 130;axis Vertical 0;frames 1;button Action;axis Vertical 1;frames 100;axis Vertical 0;frames 150;button Action;"
-            + "frames 1;inspect Tank1;inspect Tank1Muzzle;axis Vertical 1;frames 120;axis Vertical 0;frames 120;inspect Tank1;inspect Tank1Muzzle;inspect TankShell(Clone)");
+            + "frames 1;inspect Tank1;inspect Tank1Muzzle;axis Vertical 1;frames 120;axis Vertical 0;frames 120;inspect Tank1;inspect Tank1Muzzle;inspect TankShell(Clone);"
+            + "click PauseButton;click RestartButton;axis Vertical 1;frames 318;axis Vertical 0;frames 1;button Action;axis Vertical 1;frames 100;axis Vertical 0;frames 150;"
+            + "inspect Tank1;button Action;frames 1;inspect Tank1;frames 60;inspect Tank1");
         var t1 = Seen(o, "Tank1");
         Assert.StartsWith("Tank1 position=(55.1, 0.0, 30.0)", t1[0]); // 5 units/s toward the first way point
         Assert.StartsWith("Tank2 position=(65.1, 0.0, 30.0)", Seen(o, "Tank2")[0]);
@@ -158,6 +167,11 @@ public class ObjectiveTests
         Assert.Equal(t1[1].Split(" tag")[0], t1[2].Split(" tag")[0]);
         Assert.Equal(m[1].Split(" tag")[0], m[2].Split(" tag")[0]); // the player walked on; the turret no longer follows
         Assert.Equal("-", shell[2]);
+        // Restarted, the new bomb waits for its own detonation, and that stops the convoy again.
+        string again = o[o.LastIndexOf("scene loaded: scene9")..];
+        Assert.DoesNotContain("sound: bombExplosion", again[..again.IndexOf("Tank1 position")]);
+        Assert.Contains("sound: bombExplosion", again);
+        Assert.Equal(t1[4].Split(" tag")[0], t1[5].Split(" tag")[0]);
     }
 
     [Fact]

@@ -25,6 +25,13 @@ namespace UnityStandardAssets.CrossPlatformInput
         }
     }
 
+    // The on-screen button's handler: pressing the button presses the virtual button Name.
+    public class ButtonHandler : MonoBehaviour
+    {
+        public string Name;
+        public void SetDownState() { CrossPlatformInputManager.PressButton(Name); }
+    }
+
     // The touch area component; the game only looks it up.
     public class TouchPad : MonoBehaviour
     {

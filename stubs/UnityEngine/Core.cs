@@ -423,7 +423,8 @@ namespace UnityEngine
             Say("scene loaded: " + active.name + " (" + buildIndex + ")");
         }
 
-        public static void Frame()
+        /// <summary>Runs one frame; true when it ended by loading a scene.</summary>
+        public static bool Frame()
         {
             Time.realtimeSinceStartup += FrameTime;
             Time.deltaTime = FrameTime * Time.timeScale;
@@ -459,7 +460,9 @@ namespace UnityEngine
             Input.EndFrame(fixedRan);
             UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.EndFrame(fixedRan);
             Time.frameCount++;
-            if (pendingScene >= 0) Load(pendingScene);
+            if (pendingScene < 0) return false;
+            Load(pendingScene);
+            return true;
         }
 
         static void Remove(Object o)
