@@ -94,14 +94,14 @@ public static class MissionScenes
         s.area = AreaAhead("ServerRoom", 12);
     }
 
-    // The reactor zone, with the helpers: crates that swap in containers, Position markers, gizmo
-    // markers and the log viewer.
+    // The reactor zone, with the helpers: crates that swap in containers (CratePlain's material matches
+    // neither crate), Position markers, gizmo markers and the log viewer.
     static void Scene5(GameObject o)
     {
         o.AddComponent<scene5Objectives>().area = AreaAhead("ReactorZone", 12);
         GameObject green = Engine.NewPrefab("GreenContainer"), red = Engine.NewPrefab("RedContainer");
-        string[] crates = { "CrateReference", "CrateGreen", "CrateRed" };
-        for (int i = 0; i < 3; i++)
+        string[] crates = { "CrateReference", "CrateGreen", "CrateRed", "CratePlain" };
+        for (int i = 0; i < 4; i++)
         {
             GameObject c = Common.Obj(crates[i], null, new Vector3(-8, 0, 4 + 4 * i));
             c.AddComponent<MeshRenderer>().sharedMaterial = new Material("crate UV " + i + " (Instance)");
@@ -227,6 +227,8 @@ public static class MissionScenes
             EnemyDetectionScript d = duck.GetComponent<EnemyDetectionScript>();
             d.distanceBasedTrigger = d.hitBasedTrigger = false;
         }
+        // The second duck patrols a single way point: it walks there and stays.
+        b.Sittingduck2.GetComponent<AISoldierTargetAquiring>().wayPoints = new[] { Point("DuckPost", new Vector3(-16, 0, 44)) };
         Transform ways = Point("TankWays", new Vector3(60, 0, 30));
         float[,] w = { { 30, 30 }, { 0, 30 }, { 0, 50 }, { 0, 80 } };
         for (int i = 0; i < 4; i++) Common.Obj("TankWay" + (i + 1), ways, Vector3.zero).transform.position = new Vector3(w[i, 0], 0, w[i, 1]);

@@ -51,12 +51,6 @@ public static class Program
         if (loaded) Frames(1);
     }
 
-    // Runs frames until the virtual button's press has reached a physics step, one frame at least.
-    static void Press(string button)
-    {
-        for (int f = Time.frameCount; !Engine.QuitRequested && (CrossPlatformInputManager.GetButtonDown(button) || Time.frameCount == f);) Frames(1);
-    }
-
     static GameObject Named(string name)
     {
         GameObject g = GameObject.Find(name);
@@ -72,10 +66,9 @@ public static class Program
             case "frames": Frames(int.Parse(arg)); break;
             case "click":
                 Button b = Named(arg).GetComponent<Button>();
-                ButtonHandler h = b.GetComponent<ButtonHandler>();
                 if (!b.interactable) Console.WriteLine(arg + " can't be pressed");
                 else b.onClick.Invoke();
-                Press(h != null ? h.Name : "");
+                Frames(1);
                 break;
             case "down":
             case "up":
@@ -90,7 +83,7 @@ public static class Program
             case "key": Input.PressKey((KeyCode)Enum.Parse(typeof(KeyCode), arg, true)); Frames(1); break;
             case "button":
                 CrossPlatformInputManager.PressButton(arg);
-                Press(arg);
+                Frames(1);
                 break;
             case "axis": CrossPlatformInputManager.SetAxis(arg, float.Parse(w[2], Inv)); break;
             case "touch": Input.Touch(int.Parse(arg), new Vector2(float.Parse(w[2], Inv), float.Parse(w[3], Inv))); Frames(1); break;

@@ -72,8 +72,9 @@ public class AISoldierTargetAquiring : MonoBehaviour
     {
         if (soldier.Health <= 0)
         {
-            // Disabling stops later Updates, but the rest of this frame still runs.
+            // Disabling stops later Updates, and the return ends this one.
             this.enabled = false;
+            return;
         }
         // Worked out from EnemyDetected every frame, so setting patrolling from outside has no
         // effect.
@@ -156,7 +157,7 @@ public class AISoldierTargetAquiring : MonoBehaviour
     }
     /// <summary>
     /// Both directions are flattened onto the ground plane, and the soldier turns only when they
-    /// differ by more than 5 degrees.
+    /// differ by more than 5 degrees, to his left when the target is on his left.
     /// </summary>
     void LookAtTarget()
     {
@@ -166,7 +167,7 @@ public class AISoldierTargetAquiring : MonoBehaviour
         float angleBetween = Vector3.Angle(dirFromAtoB, dirToMove);
         if (angleBetween > 5)
         {
-            transform.RotateAround(transform.position, Vector3.up, angleBetween);
+            transform.RotateAround(transform.position, Vector3.up, Vector3.Cross(dirFromAtoB, dirToMove).y < 0 ? -angleBetween : angleBetween);
         }
     }
 
@@ -237,7 +238,7 @@ public class AISoldierTargetAquiring : MonoBehaviour
     }
     /// <summary>
     /// With two or more points the index bounces between the ends, e.g. 0,1,2,3,2,1,0 for four
-    /// points. He waits waitPatrolTime seconds at both ends.
+    /// points. He waits waitPatrolTime seconds at both ends. With one point he stays at it.
     /// </summary>
     void PatrolFunction()
     {
@@ -254,7 +255,7 @@ public class AISoldierTargetAquiring : MonoBehaviour
                         // so the soldier stands there.
                         Invoke("PatrolWaitEnd", waitPatrolTime);
                     }
-                    CurrentWayPoint++;
+                    CurrentWayPoint = Mathf.Min(CurrentWayPoint + 1, wayPoints.Length - 1);
                     
                 }
 
@@ -276,7 +277,7 @@ public class AISoldierTargetAquiring : MonoBehaviour
                         waitPatrol = true;
                         Invoke("PatrolWaitEnd", waitPatrolTime);
                     }
-                    CurrentWayPoint--;
+                    CurrentWayPoint = Mathf.Max(CurrentWayPoint - 1, 0);
 
                 }
                 if (CurrentWayPoint == 0)

@@ -35,6 +35,9 @@ public class BombPlanting : MonoBehaviour {    //place this script as a parent o
         if (button)
         {
             Debug.Log("pressed");
+            // A press in the zone is kept for OnTriggerStay, which runs only in frames with a
+            // physics step.
+            action = triggered;
         }
         // triggered must be false, so the player must have left the zone. This keeps the press
         // that plants the bomb from also setting it off. Blow is static, so every BombBehaviour
@@ -77,7 +80,7 @@ public class BombPlanting : MonoBehaviour {    //place this script as a parent o
         if (coll.tag == "Player")
         {
             triggered = true;
-            if (!bombplanted && CrossPlatformInputManager.GetButtonDown("Action"))     //as long as he is in the zone and the action button is clicked and the bomb wasnt planted we
+            if (!bombplanted && (action || CrossPlatformInputManager.GetButtonDown("Action")))     //as long as he is in the zone and the action button is clicked and the bomb wasnt planted we
             {                                                                                //activate the bomb and destroy the whole arrow animation thing too
 
                 bombplanted = true;

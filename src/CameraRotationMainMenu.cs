@@ -12,8 +12,7 @@ public class CameraRotationMainMenu : MonoBehaviour {
 	
 	// Update is called once per frame
 	void Update () {
-        // Turns fixedDeltaTime × Speed degrees each frame, e.g. 0.02 × 2 = 0.04 at the default
-        // physics step.
-        transform.RotateAround(pivot.transform.position, Vector3.up, Time.fixedDeltaTime * Speed * (ReverseDir ? -1 : 1));
+        // Turns Speed degrees a second, whatever the frame rate.
+        transform.RotateAround(pivot.transform.position, Vector3.up, Time.deltaTime * Speed * (ReverseDir ? -1 : 1));
 	}
 }

@@ -1,7 +1,8 @@
 using UnityEngine;
 
 /// <summary>
-/// Start and Update also run in the editor, so Start puts containers into the edited scene too.
+/// Start and Update also run in the editor. Start spawns a container only while none is set, so one
+/// kept in the scene or from an earlier Start is not doubled.
 /// </summary>
 [ExecuteInEditMode]
 public class ContainerSwap : MonoBehaviour {
@@ -28,9 +29,10 @@ public class ContainerSwap : MonoBehaviour {
     void Start () {
         mesh = gameObject.GetComponent<MeshRenderer>();
         mat = mesh.sharedMaterial;
-        if (!notAssignthisObject)
+        if (!notAssignthisObject && Container == null)
         {
-            // Only these two material names spawn a container. Any other name leaves obj null.
+            // Only these two material names spawn a container. Any other name leaves obj null and
+            // the crate without one.
             if (mat.name == "crate UV 1 (Instance)")
             {
                 obj = Instantiate(prefabGreenContainer) as GameObject;
@@ -41,7 +43,10 @@ public class ContainerSwap : MonoBehaviour {
                 obj = Instantiate(prefabRedContainer) as GameObject;
             }
             Container = obj;
-            Container.transform.SetParent(transform);
+            if (Container != null)
+            {
+                Container.transform.SetParent(transform);
+            }
         }
 	}
 	
@@ -69,7 +74,7 @@ public class ContainerSwap : MonoBehaviour {
         else
         {
             // changed makes each copy apply once. Transforms noted later are not copied again.
-            if (assignTransform && !changed)
+            if (assignTransform && !changed && Container != null)
             {
                 changed = true;
                 Container.transform.localPosition = pos;

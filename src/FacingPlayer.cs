@@ -29,7 +29,7 @@ public class FacingPlayer : MonoBehaviour {
             float y = transform.position.y;
             // Keeps only the horizontal direction to the player, so the bar turns to face the
             // player.
-            transform.forward = new Vector3(dir.x, y, dir.z);
+            transform.forward = new Vector3(dir.x, 0, dir.z);
         }
 	}
 }

@@ -29,6 +29,13 @@ public class GrenadeBehavior : MonoBehaviour
     /// </summary>
     void OnCollisionEnter(Collision collision)
     {
+        // Collision messages still reach a disabled script, and Destroy waits for the end of the
+        // frame, so the first one disables it and any other in the same physics step ends here.
+        if (!this.enabled)
+        {
+            return;
+        }
+        this.enabled = false;
         // Inner ring first; the later rings skip soldiers already listed, so each takes one damage
         // amount only.
         Collider[] blastRadius1 = Physics.OverlapSphere(transform.position, 15f); //create an overlap sphere around the grenade object.
@@ -92,7 +99,7 @@ public class GrenadeBehavior : MonoBehaviour
         // same call.
         p.GetComponent<AudioSource>().PlayOneShot(explosionSound);
         Destroy(p, 5f);
-        // Destroying the grenade stops further collisions from exploding it again.
+        // Destroying the grenade stops collisions in later physics steps.
         Destroy(gameObject);
     }
 }

@@ -38,8 +38,8 @@ public class NearPlaneClipingCamera : MonoBehaviour {
 		{
 			if (hit2.collider.tag!="Player"){
 				cam.nearClipPlane += 0.5f;
+				cam.fieldOfView -= 2f;
 			}
-			cam.fieldOfView -= 2f;
 			cam.nearClipPlane = Mathf.Clamp(cam.nearClipPlane,0,7);
 		} 
 					

@@ -25,15 +25,14 @@ public class OceanMovement : MonoBehaviour {
 		if (j>5) {
 			j = 0;
 			mat.mainTexture = oceanAnim[i];
+			// i advances with each swap, so the textures show in order.
+			i++;
+			if (i >= oceanAnim.Length) {
+				i = 0;
+			}
 		}
 
 		j++;
-		// i advances every frame, so the shown frames skip through the array rather than stepping
-		// in order.
-		i++;
-		if (i >= oceanAnim.Length) {
-			i = 0;
-		}
         
     }
 }

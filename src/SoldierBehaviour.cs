@@ -249,7 +249,7 @@ public class SoldierBehaviour : MonoBehaviour {
             }
             if(Input.GetKeyDown(KeyCode.F))
             {
-                m_Anim.SetBool("Aim", !m_Anim.GetBool("Aim"));
+                player.aim = !player.aim;
             }
             if (Input.GetKeyDown(KeyCode.G))
             {
@@ -478,7 +478,10 @@ public class SoldierBehaviour : MonoBehaviour {
     {
         m_CharacterTargetRot = character.localRotation;
         m_CameraTargetRot = camera.localRotation;
-        GunRot = Gun.localRotation;
+        if (Gun != null)
+        {
+            GunRot = Gun.localRotation;
+        }
        
 
 
@@ -765,9 +768,8 @@ public class SoldierBehaviour : MonoBehaviour {
 
         }
         GameObject instantiatedBullet = (GameObject)Instantiate(bulletPrefab, bulletInstantiatePosition.position, bulletInstantiatePosition.rotation);
-        // LookAt takes a world point, so dir * 200 is a point measured from the world origin, not
-        // from the muzzle.
-        instantiatedBullet.transform.LookAt(dir*200);
+        // LookAt takes a world point, so the point is 200 units from the muzzle along dir.
+        instantiatedBullet.transform.LookAt(bulletInstantiatePosition.position + dir*200);
         instantiatedBullet.transform.RotateAround(instantiatedBullet.transform.position, Vector3.left, -90);
         // Damage is applied by raycast before the bullet moves; the rigidbody bullet only shows
         // the shot.
@@ -890,7 +892,7 @@ public class SoldierBehaviour : MonoBehaviour {
                 {
                     OnTargetShots++;
                     SoldierBehaviour s = hit.collider.transform.GetComponentInParent<SoldierBehaviour>();
-                    s.damageBodyPart  = SoldierBehaviour.Hit.Crouching;
+                    s.damageBodyPart  = SoldierBehaviour.Hit.Headshotfront;
                     s.Health = s.Health - 100;
                     GameObject blood = Instantiate(BloodPrefab);
                     blood.transform.position = hit.point;

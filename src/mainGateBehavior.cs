@@ -23,8 +23,9 @@ public class MainGateBehavior : MonoBehaviour
     }
     void OnTriggerEnter(Collider coll)
     {
-        // Does nothing if no Animator was found on this object or a parent.
-        if (anim != null)
+        // Does nothing if no Animator was found on this object or a parent, or once disabled: trigger
+        // messages still reach a disabled script.
+        if (anim != null && this.enabled)
         {
             if (coll.gameObject.tag == "Player" || coll.gameObject.tag == "Vehicle")
             {

@@ -1,7 +1,7 @@
 using System.Diagnostics;
 using Xunit;
 
-/// <summary>Starts the host as README says, feeds it commands and hands back what it printed.</summary>
+/// <summary>Starts the host as README says, feeds it commands and hands back what it printed; no script may throw.</summary>
 public static class HostRun
 {
     public static string NewPrefs() { return Path.GetTempFileName(); }
@@ -20,6 +20,7 @@ public static class HostRun
         p.StandardInput.Write(commands.Replace(";", "\n") + "\n");
         p.StandardInput.Close();
         if (!p.WaitForExit(120000)) { p.Kill(); throw new TimeoutException(commands); }
+        Assert.DoesNotContain("Exception in ", err.Result);
         return output.Result;
     }
 

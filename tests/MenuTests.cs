@@ -98,15 +98,16 @@ public class MenuTests
     [Fact]
     public void Job8_SceneryMoves()
     {
-        string o = HostRun.Run("inspect MainCamera;inspect RadarDish;frames 89;inspect MainCamera;inspect RadarDish;inspect Ocean;frames 210;inspect MenuSoldier");
+        string o = HostRun.Run("inspect MainCamera;inspect RadarDish;frames 89;inspect MainCamera;inspect RadarDish;inspect Ocean;frames 6;inspect Ocean;frames 204;inspect MenuSoldier");
         Assert.Contains("parameters=\"idle=1,change=1\"", o);
         Assert.Contains("MainCamera position=(-0.0, 2.0, -8.0)", o); // the launch's first frame has run
         Assert.Contains("RadarDish position=(6.1, 3.0, 8.0)", o);
-        // 1.5 s: the camera 1.5 * 60 * 0.02 * 5 = 9 degrees round its pivot, the radar 150 degrees.
-        Assert.Contains("MainCamera position=(-1.3, 2.0, -7.9)", o);
+        // 1.5 s: the camera 1.5 * 5 = 7.5 degrees round its pivot, the radar 150 degrees.
+        Assert.Contains("MainCamera position=(-1.0, 2.0, -7.9)", o);
         Assert.Contains("RadarDish position=(7.0, 3.0, 4.3)", o);
-        Assert.Equal("2", HostRun.Field(o, "i"));
-        Assert.Equal("6", HostRun.Field(o, "j"));
+        // Every sixth frame the next texture in order.
+        Assert.Contains(" i=2 j=6\n", o);
+        Assert.Contains(" i=3 j=6\n", o);
     }
 
     [Fact]

@@ -115,7 +115,7 @@ public class MissionTests
         // E1 sees the player and fires from where it stands; E5 waits at its first patrol point.
         Assert.True(o.IndexOf("sound: RifleShot on E1") < o.IndexOf("sound: AssaultRifleShot on Player"));
         Assert.Equal("(2.0, 0.0, 20.0)", Pos(Blocks(o, "E1")[0]));
-        Assert.Contains("rotation=(353.2, 185.7, 0.0)", Blocks(o, "E1HealthBar")[0]); // its bar turned toward the player
+        Assert.Contains("rotation=(0.0, 185.7, 0.0)", Blocks(o, "E1HealthBar")[0]); // its bar turned level toward the player
         var e5 = Blocks(o, "E5");
         Assert.Equal("(2.0, 0.0, 48.0)", Pos(e5[0]));
         // E1 down: E2 calls out and walks to its attack point (30), stopping 2.4 short.
@@ -129,6 +129,16 @@ public class MissionTests
         // E5 went on toward 56, turned at its far end and is walking back.
         Assert.Equal("(2.0, 0.0, 54.5)", Pos(e5[1]));
         Assert.Equal("(2.0, 0.0, 53.7)", Pos(e5[2]));
+        // The player, turned right, walks off to E1's left: E1 turns left after him, never right.
+        o = Mission(7, "click AimButton;frames 2;down AimArea 1;touch 1 640 360;touch 1 820 360;frames 120;axis Vertical 1;"
+            + string.Concat(Enumerable.Repeat("frames 1;inspect E1;", 40)), "LevelsUnlocked=9;AimXSensitivity=25;AimYSensitivity=25");
+        var yaw = Blocks(o, "E1").Select(b => float.Parse(Regex.Match(b, @"rotation=\(.*?, (.*?),").Groups[1].Value, System.Globalization.CultureInfo.InvariantCulture)).ToList();
+        Assert.True(yaw[^1] < yaw[0]);
+        for (int i = 1; i < yaw.Count; i++) Assert.True(yaw[i] <= yaw[i - 1], string.Join(" ", yaw));
+        // Scene 9's second sitting duck, with one way point, walks to it and stays.
+        o = Mission(9, "frames 480;inspect SittingDuck2", "LevelsUnlocked=9");
+        Assert.Equal("(-16.0, 0.0, 43.5)", Pos(Blocks(o, "SittingDuck2")[0]));
+        Assert.Contains(" CurrentWayPoint=0 ", o);
     }
 
     [Fact]

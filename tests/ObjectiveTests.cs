@@ -83,7 +83,8 @@ public class ObjectiveTests
     [InlineData(4, "frames 2;B:Eliminate All Enemies;click AimButton;frames 2;down FireButton;frames 40;up FireButton;B:Find the Server Room;"
         + "axis Vertical 1;frames 140;B:Find the Server Room")]
     [InlineData(5, "frames 2;B:Infiltrate the Nuclear Reactor Zone;axis Vertical 1;frames 140;B:Infiltrate the Nuclear Reactor Zone")]
-    [InlineData(6, "frames 2;B:Plant 3 Bombs at Each Reactor;axis Vertical 1;frames 60;axis Vertical 0;frames 1;click ActionButton;B:Plant Remaining 2 Bombs;"
+    // Scene 6's first press comes in a frame with no physics step.
+    [InlineData(6, "frames 2;B:Plant 3 Bombs at Each Reactor;axis Vertical 1;frames 60;axis Vertical 0;frames 6;click ActionButton;frames 1;B:Plant Remaining 2 Bombs;"
         + "axis Vertical 1;frames 120;axis Vertical 0;frames 1;button Action;B:Plant Remaining 1 Bomb;"
         + "axis Vertical 1;frames 120;axis Vertical 0;frames 1;button Action;frames 5;B:Plant Remaining 1 Bomb")]
     [InlineData(7, "frames 2;B:Eliminate All Enemies;click AimButton;frames 2;down FireButton;frames 150;up FireButton;B:Reach the Gate;"
@@ -177,12 +178,13 @@ public class ObjectiveTests
     [Fact]
     public void Job23_HelpersSwapContainersPlaceMarkersShowTheLogAndDropBullets()
     {
-        string o = Play(5, "frames 2;inspect GreenContainer(Clone);inspect RedContainer(Clone);inspect CrateGreen;inspect NotedMarker;inspect MovedMarker;"
+        string o = Play(5, "frames 2;inspect GreenContainer(Clone);inspect RedContainer(Clone);inspect CrateGreen;inspect CratePlain;inspect NotedMarker;inspect MovedMarker;"
             + "axis Vertical 1;frames 140");
         // The containers sit under their crates at CrateReference's noted local place (-8,0,4).
         Assert.StartsWith("GreenContainer(Clone) position=(-16.0, 0.0, 12.0)", Seen(o, "GreenContainer(Clone)")[0]);
         Assert.StartsWith("RedContainer(Clone) position=(-16.0, 0.0, 16.0)", Seen(o, "RedContainer(Clone)")[0]);
         Assert.Contains("Container=GreenContainer(Clone) obj=GreenContainer(Clone) changed=True", Seen(o, "CrateGreen")[0]);
+        Assert.Contains("Container=null obj=null changed=False", Seen(o, "CratePlain")[0]); // its material matches neither
         Assert.Contains("positionNoted=False positionApplied=False position=(6.0, 0.0, 4.0)", Seen(o, "NotedMarker")[0]);
         Assert.StartsWith("MovedMarker position=(6.0, 0.0, 20.0)", Seen(o, "MovedMarker")[0]);
         Assert.Contains("log: 0 0 0", o); // the results' Debug.Log lines, drawn by the log viewer
@@ -195,11 +197,11 @@ public class ObjectiveTests
     [Fact]
     public void ResultsXpIsTheSumTimesTheRankAndCoinsComeOnlyWithAClear()
     {
-        // Clear: 5 kills, 3 headshots, 56% = 126 XP; with 400 saved the rank is 2.
+        // Clear: 5 kills, 4 headshots (crouched E4's among them), 56% = 141 XP; with 400 saved the rank is 2.
         string o = Play(7, "frames 2;click AimButton;frames 2;down FireButton;frames 150;up FireButton;axis Vertical 1;frames 130;axis Vertical 0;frames 200;show;prefs",
             "XPLevel=400;Coins=5");
-        Check(Screens(o)[0], "KillsAmount text=\"5 / 5\"|HeadShotsAmount text=\"3\"|AccuracyAmount text=\"56%\"|Rank text=\"2\"");
-        int sum = 5 * 5 + 3 * 15 + 56;
+        Check(Screens(o)[0], "KillsAmount text=\"5 / 5\"|HeadShotsAmount text=\"4\"|AccuracyAmount text=\"56%\"|Rank text=\"2\"");
+        int sum = 5 * 5 + 4 * 15 + 56;
         Assert.Contains("Coins=" + (5 + sum * 10) + "\n", o);
         Assert.Contains("XPLevel=" + (400 + sum * 2) + "\n", o);
         // Game over in scene 9 (the player through the gate after killing three): XP kept, no coins, no unlock.

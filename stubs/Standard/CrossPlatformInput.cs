@@ -12,16 +12,15 @@ namespace UnityStandardAssets.CrossPlatformInput
         public static bool GetButtonDown(string name) { return down.Contains(name); }
         public static float GetAxis(string name) { float v; return axes.TryGetValue(name, out v) ? v : 0f; }
 
-        // Host: the button is down for one frame, and that frame lasts until a physics step has run
-        // (trigger scripts read it in OnTriggerStay).
+        // Host: the button is down for the next frame.
         public static void PressButton(string name) { down.Add(name); }
 
         // Host: the axis keeps this value until it is set again.
         public static void SetAxis(string name, float value) { axes[name] = value; }
 
-        internal static void EndFrame(bool fixedStepRan)
+        internal static void EndFrame()
         {
-            if (fixedStepRan) down.Clear();
+            down.Clear();
         }
     }
 

@@ -458,7 +458,7 @@ namespace UnityEngine
             destroys.RemoveAll(d => d.Value <= Time.time);
             foreach (var d in due) Remove(d.Key);
             Input.EndFrame(fixedRan);
-            UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.EndFrame(fixedRan);
+            UnityStandardAssets.CrossPlatformInput.CrossPlatformInputManager.EndFrame();
             Time.frameCount++;
             if (pendingScene < 0) return false;
             Load(pendingScene);
