@@ -27,7 +27,7 @@ public class BombBehaviour : MonoBehaviour
     void Start()
     {
         Blow = false;
-        SoundManager soundManager = (SoundManager)FindObjectOfType(typeof(SoundManager)) as SoundManager;
+        SoundManager soundManager = FindObjectOfType(typeof(SoundManager)) as SoundManager;
         explosionSound = soundManager.bombExplosion;
         // .material gives this renderer its own copy, so objects sharing the asset don't pulse
         // too.

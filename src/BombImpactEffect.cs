@@ -34,8 +34,8 @@ public class BombImpactEffect : MonoBehaviour {
             {
                 if (CreateEffect(hit))
                 {
-                    GameObject go = Instantiate(impactPrefab, hit.point,
-                        Quaternion.FromToRotation(Vector3.up, hit.normal)) as GameObject;
+                    Instantiate(impactPrefab, hit.point,
+                        Quaternion.FromToRotation(Vector3.up, hit.normal));
                     return;
                 }
             }

@@ -22,7 +22,6 @@ public class DamageDirectionPlayer : MonoBehaviour {
 	// Update is called once per frame
 	void Update () {
         float val = 0;
-        int temp = 0;
         if (damageDone)
         {
             damageDone = false;
@@ -41,13 +40,11 @@ public class DamageDirectionPlayer : MonoBehaviour {
                     // 180 and straight right gives 90.
                     val = Mathf.Atan2(Mathf.Abs(newdir.z), Mathf.Abs(newdir.x)) * 57.3f;
                     val = 90 + val;
-                    temp = 1;
                 }
                 else if (newdir.z <= 0)
                 {
                     val=Mathf.Atan2(Mathf.Abs(newdir.z), Mathf.Abs(newdir.x)) * 57.3f;
                     val = 90 - val;
-                    temp = 2;
                 }
             }
             else if(newdir.x <= 0)
@@ -56,13 +53,11 @@ public class DamageDirectionPlayer : MonoBehaviour {
                 {
                     val = Mathf.Atan2(Mathf.Abs(newdir.z), Mathf.Abs(newdir.x)) * 57.3f;
                     val = 270 - val;
-                    temp = 3;
                 }
                 else if (newdir.z <= 0)
                 {
                     val = Mathf.Atan2(Mathf.Abs(newdir.z), Mathf.Abs(newdir.x)) * 57.3f;
                     val = 270 + val;
-                    temp = 4 ;
                 }
 
             }

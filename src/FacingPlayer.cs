@@ -24,9 +24,8 @@ public class FacingPlayer : MonoBehaviour {
         {
             // Health 100 maps to a full bar and 50 to half; fill amount is itself limited to 0 to
             // 1 by the Image.
-            health.fillAmount = Mathf.Clamp((float)behavior.Health/(float)100,0,100);
+            health.fillAmount = Mathf.Clamp(behavior.Health/100f,0,100);
             Vector3 dir = player.transform.position - transform.position;
-            float y = transform.position.y;
             // Keeps only the horizontal direction to the player, so the bar turns to face the
             // player.
             transform.forward = new Vector3(dir.x, 0, dir.z);

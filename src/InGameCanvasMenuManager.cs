@@ -149,12 +149,10 @@ public class InGameCanvasMenuManager : MonoBehaviour
         // counters.
         if (levelClear || gameOverMenu.activeSelf)
         {
-            // The XP saved before this mission; the results add this mission's XP to it once shown.
-            int TempXP = startXP;
             TotalHeadShotXp = totalHeadShots * 15; //assigning 15 to be the xp obtained from ea. head shot.
 
             // With no shots fired accuracy is 0, which avoids dividing by zero.
-            float temp2 = player.TotalShotsFired > 0 ? ((float) player.OnTargetShots / (float) player.TotalShotsFired) : 0f;
+            float temp2 = player.TotalShotsFired > 0 ? ((float) player.OnTargetShots / player.TotalShotsFired) : 0f;
             // Example: 30 hits from 40 shots give 75 percent, worth 75 XP.
             AccuracyPercentage = (int)(temp2 * 100);
 
@@ -164,7 +162,7 @@ public class InGameCanvasMenuManager : MonoBehaviour
             totalXpAchieved = TotalKillXp + TotalHeadShotXp + TotalAccuracyXp;
             // The sum is multiplied by the rank level for the total, including XP stored from
             // earlier play.
-            totalXpAchieved *= RankXPLevel.RankLevel(totalXpAchieved + TempXP); ;
+            totalXpAchieved *= RankXPLevel.RankLevel(totalXpAchieved + startXP);
         }
         if (levelClear && !once)
         {

@@ -200,7 +200,6 @@ public class LevelClearGameOverScript : MonoBehaviour
                 }
                 else
                 {
-                    int lvl = s.buildIndex;
                     gameOver = true;
                     AdsCaller.showInterstitial = true;
                     GameObject.Find("SoundManager").GetComponent<AdsCaller>().destroybanner();

@@ -119,7 +119,7 @@ public class SoldierBehaviour : MonoBehaviour {
         stand = true;
         firing = false;
         m_Anim = GetComponent<Animator>();
-        bool isPlayer =  gameObject.tag == "Player" ? true : false;
+        bool isPlayer =  gameObject.tag == "Player";
         m_Anim.SetBool("player", isPlayer);
         if (Gun != null)
         {
@@ -308,7 +308,6 @@ public class SoldierBehaviour : MonoBehaviour {
         }
         else
         {
-			ThirdPersonCharacter c = (ThirdPersonCharacter)GetComponent(typeof(ThirdPersonCharacter));
             AICharacterControl p = (AICharacterControl)GetComponent(typeof(AICharacterControl));
             
             // Enemies toggle their standing and crouching hit colliders to match posture, so shots
@@ -471,7 +470,6 @@ public class SoldierBehaviour : MonoBehaviour {
     }
     public void GunAimRotation2( float deltaX, float deltaY, float sensitivityX, float sensitivityY)
     {
-        Camera Cam = Camera.main;
         LookRotation(transform, Camera.main.transform, deltaX, deltaY, sensitivityX, sensitivityY);
     }
     public void Init(Transform character, Transform camera)
@@ -600,8 +598,6 @@ public class SoldierBehaviour : MonoBehaviour {
         int yMin = -100;
         int yMax =  170;
         int rotate = 1;
-        int xrotate = 0;
-        xrotate = TouchY;
         if (x< xMin)
         {
            rotate = -1;
@@ -659,9 +655,8 @@ public class SoldierBehaviour : MonoBehaviour {
             grenade.transform.SetParent(null);
             if (gameObject.tag == "Player")
             {
-                CapsuleCollider col = grenade.AddComponent<CapsuleCollider>();
+                grenade.AddComponent<CapsuleCollider>();
                 Rigidbody r = grenade.AddComponent<Rigidbody>();
-                Vector3 dir = Vector3.zero;
                 r.useGravity = true;
                 r.interpolation = RigidbodyInterpolation.Interpolate;
                 if ( !manager.targetinAir)
@@ -959,7 +954,6 @@ public class SoldierBehaviour : MonoBehaviour {
     public void CrossHairEffect()
     {
         Ray ray = RectTransformUtility.ScreenPointToRay(Camera.main, manager.GunAim.transform.position);
-        Vector3 endPoint = 200*ray.direction + ray.origin;
         RaycastHit rayHit;
         if(Physics.Raycast(ray, out rayHit,2000f))
         {
