@@ -44,8 +44,8 @@ public class EnemyDetectionScript : MonoBehaviour
         // stays forced on.
         if (AreaForReachedBasedTrigger)
         {
-            AreaReachedScript i = AreaForReachedBasedTrigger.GetComponent<AreaReachedScript>();
-            if (i.areaReached)
+            AreaReachedScript area = AreaForReachedBasedTrigger.GetComponent<AreaReachedScript>();
+            if (area.areaReached)
             {
                 soldier.EnemyDetected = true;
             }
@@ -54,18 +54,16 @@ public class EnemyDetectionScript : MonoBehaviour
         // has health at or below zero.
         if (SoldiersDeathBasedTrigger && SoldiersForDeathBasedTrigger.Length > 0)
         {
-            // This local shadows the field of the same name and only records whether all listed
-            // soldiers are dead.
-            bool once = true;
+            bool allDead = true;
             for (int i = 0; i < SoldiersForDeathBasedTrigger.Length; i++)
             {
                 if (SoldiersForDeathBasedTrigger[i].Health > 0)
                 {
-                    once = false;
+                    allDead = false;
                     break;
                 }
             }
-            if (once)
+            if (allDead)
             {
                 EnemyDetected = true;
                 soldier.EnemyDetected = true;

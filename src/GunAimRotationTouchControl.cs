@@ -66,7 +66,7 @@ public class GunAimRotationTouchControl : MonoBehaviour, IPointerUpHandler, IPoi
             Vector2 touchVal = myTouchVal();
             Debug.Log("" + touchVal.x + " " + touchVal.y);
             // Example: sensitivity 2 and a stored value of 50 give a factor of 1 for that axis.
-            playerBehavior.GunAimRotation2(touchVal.x, touchVal.y, sensitivity *sensX/100, sensitivity *sensY/100);
+            playerBehavior.GunAimDragRotation(touchVal.x, touchVal.y, sensitivity *sensX/100, sensitivity *sensY/100);
         }
     }
     Vector2 myTouchVal()
@@ -151,7 +151,7 @@ public class GunAimRotationTouchControl : MonoBehaviour, IPointerUpHandler, IPoi
             }
             val.y *= val.y;
             val.y *= sign;
-            playerBehavior.GunAimRotation2(val.x, val.y, sensitivity * sensX / 100, sensitivity * sensY / 100);
+            playerBehavior.GunAimDragRotation(val.x, val.y, sensitivity * sensX / 100, sensitivity * sensY / 100);
         }
 
     }

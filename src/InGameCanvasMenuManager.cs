@@ -152,11 +152,11 @@ public class InGameCanvasMenuManager : MonoBehaviour
             TotalHeadShotXp = totalHeadShots * 15; //assigning 15 to be the xp obtained from ea. head shot.
 
             // With no shots fired accuracy is 0, which avoids dividing by zero.
-            float temp2 = player.TotalShotsFired > 0 ? ((float) player.OnTargetShots / player.TotalShotsFired) : 0f;
+            float accuracy = player.TotalShotsFired > 0 ? ((float) player.OnTargetShots / player.TotalShotsFired) : 0f;
             // Example: 30 hits from 40 shots give 75 percent, worth 75 XP.
-            AccuracyPercentage = (int)(temp2 * 100);
+            AccuracyPercentage = (int)(accuracy * 100);
 
-            Debug.Log("" + player.OnTargetShots + " " + player.TotalShotsFired + " " + temp2);
+            Debug.Log("" + player.OnTargetShots + " " + player.TotalShotsFired + " " + accuracy);
             TotalAccuracyXp = AccuracyPercentage;
 
             totalXpAchieved = TotalKillXp + TotalHeadShotXp + TotalAccuracyXp;

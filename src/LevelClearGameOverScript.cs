@@ -5,8 +5,8 @@ using UnityEngine.SceneManagement;
 using UnityEngine.Advertisements;
 
 /// <summary>
-/// Runs the end-of-mission tally one step at a time. The step index i goes 0 kills, 1 headshots, 2
-/// accuracy, 3 total XP, 4 coins. Each coroutine sets next and advances i when it finishes, and
+/// Runs the end-of-mission tally one step at a time. The step index goes 0 kills, 1 headshots, 2
+/// accuracy, 3 total XP, 4 coins. Each coroutine sets next and advances step when it finishes, and
 /// Update starts the next step.
 /// </summary>
 public class LevelClearGameOverScript : MonoBehaviour
@@ -27,7 +27,7 @@ public class LevelClearGameOverScript : MonoBehaviour
     /// Makes sure the rewards are saved and the results sound plays only once per mission end.
     /// </summary>
     bool once;
-    int x, i;
+    int startXP, step;
     bool next;
     private int totalCoins;
     SoundManager m;
@@ -37,7 +37,7 @@ public class LevelClearGameOverScript : MonoBehaviour
         totalCoins = 0;
         end = false;
         once = false;
-        i = 0;
+        step = 0;
 
     
         if (!PlayerPrefs.HasKey("Coins"))
@@ -51,13 +51,13 @@ public class LevelClearGameOverScript : MonoBehaviour
         manager = FindObjectOfType(typeof(InGameCanvasMenuManager)) as InGameCanvasMenuManager;
         
         // This is the XP from before this mission. Update adds the mission's XP to the saved value
-        // later, so the bar animates up from x.
-        x = PlayerPrefs.GetInt("XPLevel");
+        // later, so the bar animates up from here.
+        startXP = PlayerPrefs.GetInt("XPLevel");
 
-        XP.minValue = RankXPLevel.prevMaxRankXP(x);
-        XP.maxValue = RankXPLevel.currentMaxRankXP(x);
-        XP.value = x;
-        Rank.text = "" + RankXPLevel.RankLevel(x);
+        XP.minValue = RankXPLevel.prevMaxRankXP(startXP);
+        XP.maxValue = RankXPLevel.currentMaxRankXP(startXP);
+        XP.value = startXP;
+        Rank.text = "" + RankXPLevel.RankLevel(startXP);
         m = FindObjectOfType(typeof(SoundManager)) as SoundManager;
         
 
@@ -87,7 +87,7 @@ public class LevelClearGameOverScript : MonoBehaviour
             next = true;
             m.buttonClick();
   
-            i++;
+            step++;
             xp.XPmultiplier.GetComponent<Animator>().SetTrigger("on");
             // A failed mission earns no coins, so only the XP multiplier animates.
             if (!gameOver)
@@ -106,9 +106,9 @@ public class LevelClearGameOverScript : MonoBehaviour
     {
         // Min, max and rank are recomputed on every step so the bar rolls over correctly when the
         // count crosses a rank boundary.
-        XP.maxValue = RankXPLevel.currentMaxRankXP(x + value);
-        XP.minValue = RankXPLevel.prevMaxRankXP(x + value);
-        XP.value = x + value;
+        XP.maxValue = RankXPLevel.currentMaxRankXP(startXP + value);
+        XP.minValue = RankXPLevel.prevMaxRankXP(startXP + value);
+        XP.value = startXP + value;
         if(RankXPLevel.RankLevel((int)XP.value).ToString() != Rank.text)
         {
             Rank.text = "" + RankXPLevel.RankLevel((int)XP.value);
@@ -135,13 +135,13 @@ public class LevelClearGameOverScript : MonoBehaviour
             m.buttonClick();
             next = true;
         
-            i++;
+            step++;
             yield break;
         }
         else
             StartCoroutine(incrementValueText(time, v, xp, total));
     }
-    public IEnumerator incrementValueText2(float time, int value, Text xp, int total)
+    public IEnumerator incrementCoinsText(float time, int value, Text xp, int total)
     {
         yield return StartCoroutine(waitForRealSeconds(Time.deltaTime / 10.0f));
         xp.text = "" + value + " $";
@@ -158,11 +158,11 @@ public class LevelClearGameOverScript : MonoBehaviour
             next = true;
          
     
-            i++;
+            step++;
             yield break;
         }
         else
-            StartCoroutine(incrementValueText2(time, v, xp, total));
+            StartCoroutine(incrementCoinsText(time, v, xp, total));
     }
     /// <summary>
     /// Uses real time, so the wait still runs when Time.timeScale is 0. Any key press (end) cuts it
@@ -238,27 +238,27 @@ public class LevelClearGameOverScript : MonoBehaviour
         if (next)
         {
             next = false;
-            if (i == 0)
+            if (step == 0)
             {
                 // The kill count is derived as TotalKillXp / 5. For example, 40 XP shows 8 kills.
                 StartCoroutine(incrementDisplayafterSeconds(0.3f, manager.totalEnemies, 0, xpKill, manager.TotalKillXp/5));
             }
-            else if (i == 1)
+            else if (step == 1)
             {
                 StartCoroutine(incrementDisplayafterSeconds(0.3f, manager.totalEnemies, 0, xpHeadShot, manager.totalHeadShots));
             }
-            else if (i == 2)
+            else if (step == 2)
             {
                 StartCoroutine(incrementDisplayafterSeconds(0.1f, 100, 0, xpAccuracy, manager.AccuracyPercentage));
             }
-            else if (i == 3)
+            else if (step == 3)
             {
                 StartCoroutine(incrementValueText(3.0f/manager.totalXpAchieved, 0, TotalXP, manager.totalXpAchieved));
 
             }
-            else if(i==4 && !gameOver)
+            else if(step==4 && !gameOver)
             {
-                StartCoroutine(incrementValueText2(Time.deltaTime, 0, Coins, totalCoins));
+                StartCoroutine(incrementCoinsText(Time.deltaTime, 0, Coins, totalCoins));
 
 
             }

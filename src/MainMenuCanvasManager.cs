@@ -102,11 +102,11 @@ public class MainMenuCanvasManager : MonoBehaviour
             PlayerPrefs.SetInt("AimYSensitivity", 75);
         cashText.text = "" + cash + " $";
 
-        int temp = PlayerPrefs.GetInt("XPLevel");
-        XP.maxValue = RankXPLevel.currentMaxRankXP(temp);
-        XP.minValue = RankXPLevel.prevMaxRankXP(temp);
-        XP.value = temp;
-        Rank.text =  "" + RankXPLevel.RankLevel(temp);
+        int xp = PlayerPrefs.GetInt("XPLevel");
+        XP.maxValue = RankXPLevel.currentMaxRankXP(xp);
+        XP.minValue = RankXPLevel.prevMaxRankXP(xp);
+        XP.value = xp;
+        Rank.text =  "" + RankXPLevel.RankLevel(xp);
         m = FindObjectOfType(typeof(SoundManager)) as SoundManager;
         
         // Shows the rate prompt on every fourth launch (4, 8, 12, and so on) until RateUs clears

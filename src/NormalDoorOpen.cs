@@ -30,8 +30,8 @@ public class NormalDoorOpen : MonoBehaviour {
 
 			// 45 ticks of 2 degrees reach 90; InverseDirection flips the swing sign.
 			if (angle < 90) {
-				Transform temp = this.transform.parent;
-				temp.RotateAround (temp.position, Vector3.up, iD * 2f);
+				Transform door = this.transform.parent;
+				door.RotateAround (door.position, Vector3.up, iD * 2f);
 				angle += 2f;
 			} else {
 				moving = false;

@@ -25,7 +25,7 @@ public class PlayerMainMenuIdle : MonoBehaviour {
 	
 	}
 	/// <summary>
-	/// Likely an animation event callback that fires the change trigger.
+	/// Animation event at the end of the idle clip; fires the change trigger.
 	/// </summary>
 	public void EndAnim()
 	{

@@ -30,22 +30,22 @@ public class RankXPLevel
 
 	public static int currentMaxRankXP(int xp)
 	{
-		int temp = RankLevel(xp);
-		if (temp < rankLimits.Length) {
-			return rankLimits [temp];
+		int rank = RankLevel(xp);
+		if (rank < rankLimits.Length) {
+			return rankLimits [rank];
 		} else {
 			// At max rank (20) this returns the top threshold, 100000.
-			return rankLimits[temp-1];
+			return rankLimits[rank-1];
 		}
 	}
 	public static int prevMaxRankXP(int xp)
 	{
-		int temp = RankLevel(xp);
-		if (temp < rankLimits.Length) {
+		int rank = RankLevel(xp);
+		if (rank < rankLimits.Length) {
 			// For 600 XP, rank is 2, so this returns 500 and currentMaxRankXP returns 1500.
-			return rankLimits [temp-1];
+			return rankLimits [rank-1];
 		} else {
-			return rankLimits[temp-1];
+			return rankLimits[rank-1];
 		}
 	}
 	public static int RankLevel(int XPLevels){

@@ -71,7 +71,7 @@ public class SoldierBehaviour : MonoBehaviour {
     public GameObject firingPositionCamera;
     public Vector3 origCameraPosition;
 	public Quaternion origCameraRotation;
-	CapsuleCollider sphere;
+	CapsuleCollider capsule;
     BoxCollider box;
     public bool onceDeath;
     public GameObject GrenadePrefab;
@@ -112,7 +112,7 @@ public class SoldierBehaviour : MonoBehaviour {
             player = GetComponent<ThirdPersonUserControl>();
             
         }
-        sphere = GetComponent<CapsuleCollider>();
+        capsule = GetComponent<CapsuleCollider>();
         m = FindObjectOfType(typeof(SoundManager)) as SoundManager;
         bulletsInClip = 30;
         reloading = false;
@@ -433,10 +433,10 @@ public class SoldierBehaviour : MonoBehaviour {
                 // A dead enemy shrinks its capsule to the floor, stops its AI, hides hit colliders
                 // and is retagged "Dead" so the player checks no longer match it; the object is
                 // removed after 6 seconds.
-                sphere.height = 0.1f;
-                Vector3 a = sphere.center;
+                capsule.height = 0.1f;
+                Vector3 a = capsule.center;
                 a.y = 0.05f;
-                sphere.center = a;
+                capsule.center = a;
                 gameObject.GetComponent<AICharacterControl>().enabled = false;
                 Colliders.SetActive(false);
                 Destroy(gameObject, 6f);
@@ -468,7 +468,7 @@ public class SoldierBehaviour : MonoBehaviour {
 
         }
     }
-    public void GunAimRotation2( float deltaX, float deltaY, float sensitivityX, float sensitivityY)
+    public void GunAimDragRotation( float deltaX, float deltaY, float sensitivityX, float sensitivityY)
     {
         LookRotation(transform, Camera.main.transform, deltaX, deltaY, sensitivityX, sensitivityY);
     }
@@ -542,10 +542,9 @@ public class SoldierBehaviour : MonoBehaviour {
         // Pitch is kept between -20 and 40 degrees, so the camera cannot tilt past these limits
         // however far the input pushes.
         angle = Mathf.Clamp(angle, -20, 40f);
-        // Shifting by 10 centres the range, and dividing by 20 below zero or 30 above maps -20..40
-        // onto -1..1 for the "up" blend. For example, 40 gives 30/30 = 1, -20 gives -30/20 = -1.5
-        // before... no: -20 gives -30/20 = -1.5 only if unclamped; clamped input -20 maps to -1.5,
-        // so the blend is asymmetric with 10 degrees sent to 0.
+        // Shifting by 10 sends 10 degrees to 0, and dividing by 20 below zero or 30 above maps
+        // -20..40 onto -1.5..1 for the "up" blend. For example, 40 gives 30/30 = 1 and -20 gives
+        // -30/20 = -1.5.
         float value = angle - 10f;
         if (value < 0)
         {
@@ -1123,8 +1122,8 @@ public class SoldierBehaviour : MonoBehaviour {
     /// </summary>
     void ColliderSwitch()
     {
-        sphere.height = 0f;
-        sphere.radius = 0.1f;
+        capsule.height = 0f;
+        capsule.radius = 0.1f;
         enabled = false;
     }
 

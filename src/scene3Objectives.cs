@@ -44,8 +44,8 @@ public class scene3Objectives : MonoBehaviour {
 			}
 		}  else if (objective2 == false) {
 			
-			// The second objective is met once the activated General (presumably tagged Enemy) is
-			// gone as well.
+			// The second objective is met once the activated General, tagged Enemy, is gone as
+			// well.
 			if (GameObject.FindWithTag ("Enemy") == null) {
 				objective2 = true;
 				obj = 2;
@@ -76,8 +76,8 @@ public class scene3Objectives : MonoBehaviour {
 			objDisplay.text = objsDescription [obj];
 		}
 		else {
-			InGameCanvasMenuManager temp = FindObjectOfType (typeof(InGameCanvasMenuManager)) as InGameCanvasMenuManager;
-			temp.levelClear = true;
+			InGameCanvasMenuManager manager = FindObjectOfType (typeof(InGameCanvasMenuManager)) as InGameCanvasMenuManager;
+			manager.levelClear = true;
 		}
 	}
 

@@ -80,8 +80,8 @@ public class scene6Objectives : MonoBehaviour {
 			}
 			}
 		else {
-			InGameCanvasMenuManager temp = FindObjectOfType (typeof(InGameCanvasMenuManager)) as InGameCanvasMenuManager;
-			temp.levelClear = true;
+			InGameCanvasMenuManager manager = FindObjectOfType (typeof(InGameCanvasMenuManager)) as InGameCanvasMenuManager;
+			manager.levelClear = true;
 		}
 	}
 }

@@ -97,8 +97,8 @@ public class scene8Objectives : MonoBehaviour {
 			objDisplay.text = objsDescription [obj];
 		}
 		else {
-			InGameCanvasMenuManager temp = FindObjectOfType (typeof(InGameCanvasMenuManager)) as InGameCanvasMenuManager;
-			temp.levelClear = true;
+			InGameCanvasMenuManager manager = FindObjectOfType (typeof(InGameCanvasMenuManager)) as InGameCanvasMenuManager;
+			manager.levelClear = true;
 		}
 	}
 

@@ -108,8 +108,8 @@ public class scene9Objectives : MonoBehaviour {
 			objDisplay.text = objsDescription [obj];
 		}
 		else {
-			InGameCanvasMenuManager temp = FindObjectOfType (typeof(InGameCanvasMenuManager)) as InGameCanvasMenuManager;
-			temp.levelClear = true;
+			InGameCanvasMenuManager manager = FindObjectOfType (typeof(InGameCanvasMenuManager)) as InGameCanvasMenuManager;
+			manager.levelClear = true;
 		}
 	}
 }
