@@ -161,13 +161,13 @@ public class AISoldierTargetAquiring : MonoBehaviour
     /// </summary>
     void LookAtTarget()
     {
-        Vector3 dirFromAtoB = transform.TransformDirection(Vector3.forward);
-        Vector3 dirToMove = (target.transform.position - transform.position);
-        dirFromAtoB.y = dirToMove.y = 0;
-        float angleBetween = Vector3.Angle(dirFromAtoB, dirToMove);
+        Vector3 dirFacing = transform.TransformDirection(Vector3.forward);
+        Vector3 dirToTarget = (target.transform.position - transform.position);
+        dirFacing.y = dirToTarget.y = 0;
+        float angleBetween = Vector3.Angle(dirFacing, dirToTarget);
         if (angleBetween > 5)
         {
-            transform.RotateAround(transform.position, Vector3.up, Vector3.Cross(dirFromAtoB, dirToMove).y < 0 ? -angleBetween : angleBetween);
+            transform.RotateAround(transform.position, Vector3.up, Vector3.Cross(dirFacing, dirToTarget).y < 0 ? -angleBetween : angleBetween);
         }
     }
 
