@@ -51,7 +51,7 @@ public class LevelClearGameOverScript : MonoBehaviour
         manager = FindObjectOfType(typeof(InGameCanvasMenuManager)) as InGameCanvasMenuManager;
         
         // This is the XP from before this mission. Update adds the mission's XP to the saved value
-        // later, so the bar animates up from here.
+        // later, so the bar animates up from this value.
         startXP = PlayerPrefs.GetInt("XPLevel");
 
         XP.minValue = RankXPLevel.prevMaxRankXP(startXP);
